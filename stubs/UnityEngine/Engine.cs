@@ -80,7 +80,11 @@ namespace UnityEngine
                 else if (frame > r.frame && time >= r.until - 1e-4) Advance(r);
             }
             Physics.Step();
-            foreach (Object o in destroyQueue.ToList()) Remove(o);
+            foreach (Object o in destroyQueue.ToList())
+            {
+                if (o is GameObject g && !g.Gone) Log("destroy " + g.name);
+                Remove(o);
+            }
             destroyQueue.Clear();
             Input.EndFrame();
             if (pendingScene != null) { string s = pendingScene; pendingScene = null; Load(s); }
@@ -93,7 +97,6 @@ namespace UnityEngine
             if (o.Gone) return;
             if (o is GameObject g)
             {
-                Log("destroy " + g.name);
                 foreach (Transform t in g.transform.children.ToList()) Remove(t.gameObject);
                 g.destroyed = true;
                 objects.Remove(g);
