@@ -196,7 +196,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public Vector3 point;
-        public float distance;
     }
 
     public class Collision
@@ -234,7 +233,7 @@ namespace UnityEngine
                 if (enter > 0 && enter <= exit && enter <= maxDistance && enter < best)
                 {
                     best = enter;
-                    hitInfo = new RaycastHit { collider = c, point = origin + d * enter, distance = enter };
+                    hitInfo = new RaycastHit { collider = c, point = origin + d * enter };
                 }
             }
             return hitInfo.collider != null;
@@ -288,10 +287,9 @@ namespace UnityEngine
         static readonly Dictionary<string, float> values = new Dictionary<string, float>();
         public static void SetFloat(string key, float value) => values[key] = value;
         public static float GetFloat(string key, float defaultValue) => values.TryGetValue(key, out float v) ? v : defaultValue;
-        public static void DeleteAll() => values.Clear();
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
     public enum KeyCode { Space, Escape, F }
 
     public static class Cursor { public static CursorLockMode lockState; }

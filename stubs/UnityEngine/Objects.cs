@@ -23,7 +23,6 @@ namespace UnityEngine
             return an || bn ? an && bn : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !(o is null) && !o.Gone;
 
         public static void Destroy(Object o) { if (!(o is null)) Engine.destroyQueue.Add(o); }
 
