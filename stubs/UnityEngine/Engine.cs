@@ -138,7 +138,7 @@ namespace UnityEngine
         internal static List<Collider> Colliders() =>
             objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
 
-        internal static void Touching(HashSet<(Collider, Collider)> now)
+        internal static void Touching(HashSet<(Collider, Collider)> now, List<Collider> live)
         {
             foreach (var (a, b) in now)
             {
@@ -146,7 +146,6 @@ namespace UnityEngine
                 Send(a.gameObject, "OnTriggerStay", b);
                 Send(b.gameObject, "OnTriggerStay", a);
             }
-            List<Collider> live = Colliders();
             foreach (var (a, b) in touching.Where(p => !now.Contains(p) && live.Contains(p.Item1) && live.Contains(p.Item2)))
             {
                 Send(a.gameObject, "OnTriggerExit", b);
@@ -264,7 +263,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                     if ((all[i].isTrigger || all[j].isTrigger) && all[i].gameObject != all[j].gameObject && all[i].Overlaps(all[j], Vector3.zero))
                         now.Add((all[i], all[j]));
-            Engine.Touching(now);
+            Engine.Touching(now, all);
         }
     }
 
