@@ -28,6 +28,8 @@ public static class Host
             case "look": Look(Find(arg)); break;
             case "click": Input.Press("Fire1"); Engine.Frame(); break;
             case "hold": Input.Hold("Fire1"); Engine.Run(Number(arg)); Input.Release("Fire1"); break;
+            case "press": Input.Hold("Fire1"); Engine.Frame(); break;
+            case "release": Input.Release("Fire1"); Engine.Frame(); break;
             case "key": Input.Press(arg); Engine.Frame(); break;
             case "walk": Walk(Find(arg)); break;
             case "slide":

@@ -66,8 +66,9 @@ public class buttonBranch : MonoBehaviour
         Camera mainCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
         RaycastHit hit;
 
-        // If the ray hits nothing, neither branch runs and buttonheld keeps its last value.
-        if (Physics.Raycast(mainCamera.transform.position, mainCamera.transform.forward, out hit, gl.interactionDistance))
+        // If the ray hits nothing while Fire1 is held, neither branch runs and buttonheld keeps its
+        // last value. Letting go of Fire1 always runs the release branch.
+        if (Physics.Raycast(mainCamera.transform.position, mainCamera.transform.forward, out hit, gl.interactionDistance) || !Input.GetButton("Fire1"))
         {
             if (Input.GetButton("Fire1") && (GameObject)hit.collider.gameObject == obj_true)
             {

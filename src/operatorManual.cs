@@ -33,16 +33,16 @@ public class operatorManual : MonoBehaviour
 
 		Camera camera_ = GameObject.Find("Main Camera").GetComponent<Camera>();
 
-		// Both checks run only while the ray hits some collider within gl.interactionDistance.
+		// The pickup check runs only while the ray hits some collider within gl.interactionDistance.
 		if (Physics.Raycast(camera_.transform.position, camera_.transform.forward, out hit, gl.interactionDistance))     // if the player is looking at something
 		{
 			if (Input.GetButtonDown("Fire1") && hit.collider.gameObject == trig &&
 				canPickUpManual && viewing == false){
 				PickUpManual();
 			}
-			if (Input.GetKeyDown(KeyCode.Space) && viewing){
-				PutDownManual();
-			}
+		}
+		if (Input.GetKeyDown(KeyCode.Space) && viewing){
+			PutDownManual();
 		}
 	}
 

@@ -13,7 +13,7 @@ public class spiderDespawner : MonoBehaviour
 
 			// The spider root is the grandparent of the tagged collider.
 			obj2 = other.gameObject.transform.parent.gameObject.transform.parent.gameObject;
-			StartCoroutine(destroyAfterDelay2());
+			StartCoroutine(destroyAfterDelay2(obj2));
 		}
 	}
 	/// <summary>
@@ -24,19 +24,18 @@ public class spiderDespawner : MonoBehaviour
 		if (other.gameObject.tag == "spider collider"){
 
 			obj = other.gameObject.transform.parent.gameObject.transform.parent.gameObject;
-			StartCoroutine(destroyAfterDelay());
+			StartCoroutine(destroyAfterDelay(obj));
 			 
 		}
 	}
 
-    IEnumerator destroyAfterDelay()
+    IEnumerator destroyAfterDelay(GameObject obj)
     {
         yield return new WaitForSeconds(2);
-        // This destroys whatever obj holds when the wait ends, which may be a later spider.
         Destroy(obj);
     }
 
-	    IEnumerator destroyAfterDelay2()
+	    IEnumerator destroyAfterDelay2(GameObject obj2)
     {
         yield return new WaitForSeconds(2);
         Destroy(obj2);

@@ -101,15 +101,12 @@ public class transition : MonoBehaviour {                              // this s
 			}
 		}
 		else if (fadeToWhite == true){
-			// This overwrites transitionSpeed for good, so later black and clearing fades also use
-			// the white speed.
-			transitionSpeed = transitionSpeed_white;
 			if (color.a < 1)
 			{
 				color.r = (float)255;
 				color.g = (float)255;
 				color.b = (float)255;
-				color.a = color.a + (Time.deltaTime * transitionSpeed);                                   // increment the alpha a bit
+				color.a = color.a + (Time.deltaTime * transitionSpeed_white);                                   // increment the alpha a bit
 			}
 		}
 	}

@@ -25,6 +25,10 @@ public class CraneTests
         }
         Do("look button_forward", "hold 1.4");
         Near(new Vector3(4.2f, 1.5f, 0), At("laser marker"), 0.1f);
+        Do("look button_backward", "press", "look roof", "release");
+        Vector3 released = At("crane");
+        Do("wait 0.5");
+        Near(released, At("crane"), 0.001f);
     }
 
     [Fact]

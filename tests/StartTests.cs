@@ -92,6 +92,8 @@ public class StartTests
         Assert.False(Obj("manual view").activeSelf);
         Assert.True(Obj("manual").activeSelf);
         Assert.True(Get<CharacterController>("player").enabled);
+        Do("walk headset", "look manual", "click", "wait 0.5", "key space");
+        Assert.False(Obj("manual view").activeSelf);
     }
 
     [Fact]
@@ -167,7 +169,7 @@ public class StartTests
         Assert.InRange(t.color.a, 0.47f, 0.52f);
         t.FadeToOpaqueFromWhite();
         Do("wait 0.25");
-        Assert.InRange(t.color.a, 0.22f, 0.28f);
+        Assert.InRange(t.color.a, 0.35f, 0.4f);
         t.CutToBlack();
         Assert.Equal(1, t.color.a);
         t.CutAway();
