@@ -37,7 +37,7 @@ public class airlockHost : MonoBehaviour
         // Clicks count only when the centre ray hits trig_button within gl.interactionDistance.
         if (Physics.Raycast(mainCamera.transform.position, mainCamera.transform.forward, out hit, gl.interactionDistance))
         {
-            if (Input.GetButtonDown("Fire1") && (GameObject)hit.collider.gameObject == trig_button)
+            if (Input.GetButtonDown("Fire1") && hit.collider.gameObject == trig_button)
             {
                 // Each flag is cleared as soon as it is used, so each pass starts once per time it
                 // is armed. enteringSecondTime is armed by airlockOpener.

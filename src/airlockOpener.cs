@@ -13,7 +13,7 @@ public class airlockOpener : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if ((GameObject)other.gameObject == player)
+        if (other.gameObject == player)
         {
             airlock.enteringSecondTime = true;
             airlock.OpenDoor("outside");

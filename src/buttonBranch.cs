@@ -70,7 +70,7 @@ public class buttonBranch : MonoBehaviour
         // last value. Letting go of Fire1 always runs the release branch.
         if (Physics.Raycast(mainCamera.transform.position, mainCamera.transform.forward, out hit, gl.interactionDistance) || !Input.GetButton("Fire1"))
         {
-            if (Input.GetButton("Fire1") && (GameObject)hit.collider.gameObject == obj_true)
+            if (Input.GetButton("Fire1") && hit.collider.gameObject == obj_true)
             {
                 buttonheld = true;
 

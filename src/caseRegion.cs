@@ -21,7 +21,7 @@ public class caseRegion : MonoBehaviour
     /// </summary>
     private void OnTriggerStay(Collider other)
     {
-        if ((GameObject)other.gameObject == obj)
+        if (other.gameObject == obj)
         {
             if (grab.holding)
             {
@@ -35,7 +35,7 @@ public class caseRegion : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if ((GameObject)other.gameObject == obj)
+        if (other.gameObject == obj)
         {
             inside = false;
             // Leaving always shows black. The grabber is only forbidden if something is held.

@@ -13,7 +13,7 @@ public class cliffspiderTrigger : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if ((GameObject)other.gameObject == player)
+        if (other.gameObject == player)
         {
             anim_spider.SetFloat("speed", 1);
             speaker_cliffspider.Play();

@@ -19,7 +19,7 @@ public class closerTrigger : MonoBehaviour
         if (!activeSecond)
         {
             // fs1 limits this trigger to one firing, whichever branch runs.
-            if ((GameObject)other.gameObject == player && !fs1)
+            if (other.gameObject == player && !fs1)
             {
                 airlock.CloseDoor("outside");
                 speaker_crawlies.Play();
@@ -30,7 +30,7 @@ public class closerTrigger : MonoBehaviour
 
         else
         {
-            if ((GameObject)other.gameObject == player && !fs1)
+            if (other.gameObject == player && !fs1)
             {
                 airlock.CloseDoor("craneside");
                 StartCoroutine(delay());

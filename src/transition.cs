@@ -103,9 +103,9 @@ public class transition : MonoBehaviour {                              // this s
 		else if (fadeToWhite == true){
 			if (color.a < 1)
 			{
-				color.r = (float)255;
-				color.g = (float)255;
-				color.b = (float)255;
+				color.r = 255;
+				color.g = 255;
+				color.b = 255;
 				color.a = color.a + (Time.deltaTime * transitionSpeed_white);                                   // increment the alpha a bit
 			}
 		}
@@ -122,9 +122,9 @@ public class transition : MonoBehaviour {                              // this s
 		}
 		else if (fadeToOpaqueFromWhite == true) {
 			if (color.a > 0) {
-				color.r = (float)255;
-				color.g = (float)255;
-				color.b = (float)255;
+				color.r = 255;
+				color.g = 255;
+				color.b = 255;
 				color.a = color.a + (Time.deltaTime * transitionSpeed * -1);
 			}
 		}
