@@ -5,15 +5,11 @@ using System.Collections;
 public class spiderDespawner : MonoBehaviour
 {
 
-	private GameObject obj; 
-	private GameObject obj2; 
-
 	void OnTriggerEnter(Collider other){
 		if (other.gameObject.tag == "spider collider big"){
 
 			// The spider root is the grandparent of the tagged collider.
-			obj2 = other.gameObject.transform.parent.gameObject.transform.parent.gameObject;
-			StartCoroutine(destroyAfterDelay2(obj2));
+			StartCoroutine(destroyAfterDelay2(other.gameObject.transform.parent.gameObject.transform.parent.gameObject));
 		}
 	}
 	/// <summary>
@@ -23,8 +19,7 @@ public class spiderDespawner : MonoBehaviour
 	void OnTriggerStay(Collider other){
 		if (other.gameObject.tag == "spider collider"){
 
-			obj = other.gameObject.transform.parent.gameObject.transform.parent.gameObject;
-			StartCoroutine(destroyAfterDelay(obj));
+			StartCoroutine(destroyAfterDelay(other.gameObject.transform.parent.gameObject.transform.parent.gameObject));
 			 
 		}
 	}
