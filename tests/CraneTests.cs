@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>Jobs 5, 6 and 15: crane controls, grabber and sample draw, ambience.</summary>
+/// <summary>The crane controls, grabber and sample draw, ambience.</summary>
 public class CraneTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>Jobs 10 to 14: scares, the broken crane, the airlock, the sample by hand and the ending.</summary>
+/// <summary>The scares, the broken crane, the airlock, the sample by hand and the ending.</summary>
 public class EndingTests
 {
     [Fact]

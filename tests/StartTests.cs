@@ -4,7 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-/// <summary>Jobs 1 to 4 and 7 to 9, and the screen transitions and player permissions they rest on.</summary>
+/// <summary>The menu, level start, headset, hatch, manual, settings and flashlight, and the screen
+/// transitions and player permissions they rest on.</summary>
 public class StartTests
 {
     [Fact]
