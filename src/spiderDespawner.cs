@@ -9,7 +9,7 @@ public class spiderDespawner : MonoBehaviour
 		if (other.gameObject.tag == "spider collider big"){
 
 			// The spider root is the grandparent of the tagged collider.
-			StartCoroutine(destroyAfterDelay2(other.gameObject.transform.parent.gameObject.transform.parent.gameObject));
+			StartCoroutine(destroyAfterDelay(other.gameObject.transform.parent.gameObject.transform.parent.gameObject));
 		}
 	}
 	/// <summary>
@@ -28,11 +28,5 @@ public class spiderDespawner : MonoBehaviour
     {
         yield return new WaitForSeconds(2);
         Destroy(obj);
-    }
-
-	    IEnumerator destroyAfterDelay2(GameObject obj2)
-    {
-        yield return new WaitForSeconds(2);
-        Destroy(obj2);
     }
 }
